@@ -82,7 +82,7 @@ namespace WedgeShots
             LoginCheck();
 
             // Old records are purged on a background task at startup, before reading begins.
-            Task.Run(() => { DataDeleteAutoTask(); });
+            AfterAnotherFormClose();
 
             //自動で読み取り開始
             if (IniFile.Instance.iniRead("SCANNER_CONFIG", "autoScan", "false") == "true")

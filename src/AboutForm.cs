@@ -1,0 +1,3 @@
+// PLACEHOLDER
+using System.Windows.Forms;
+namespace WedgeShots { public class AboutForm : Form { } }
