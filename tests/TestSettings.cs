@@ -28,6 +28,8 @@ namespace WedgeShots.Tests
         /// <summary>Empties the settings folder and copies in the template database.</summary>
         public static void Reset()
         {
+            // Pooled connections would keep the deleted database open.
+            Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
             foreach (string entry in Directory.GetFileSystemEntries(SettingPath))
             {
                 if (Directory.Exists(entry)) Directory.Delete(entry, true); else File.Delete(entry);
