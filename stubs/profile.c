@@ -3,7 +3,7 @@
  * running under Mono on Linux. Loaded with LD_PRELOAD, its symbols answer Mono's kernel32.dll
  * mapping. Only what IniFile uses: read a key of a section, with the default when the file,
  * section or key is missing and a matching pair of quotes stripped; write a key, creating the
- * file and the section or replacing the key. A backslash in the path names a folder.
+ * file and the section or replacing the key. The backslash in the path is left to winpath.c.
  */
 #include <stdio.h>
 #include <stdlib.h>
@@ -11,14 +11,6 @@
 #include <strings.h>
 
 #define LINE_SIZE 4096
-
-static void unix_path(const char *in, char *out, size_t size)
-{
-    size_t i;
-    for (i = 0; in[i] && i + 1 < size; i++)
-        out[i] = in[i] == '\\' ? '/' : in[i];
-    out[i] = '\0';
-}
 
 static char *trim(char *s)
 {
@@ -67,12 +59,10 @@ static int copy_out(const char *value, char *out, int size)
 int GetPrivateProfileString(const char *app, const char *key, const char *def,
                             char *out, int size, const char *file)
 {
-    char path[LINE_SIZE], line[LINE_SIZE], *name, *value;
+    char line[LINE_SIZE], *name, *value;
     int in_section = 0;
-    FILE *f;
+    FILE *f = fopen(file, "r");
 
-    unix_path(file, path, sizeof path);
-    f = fopen(path, "r");
     if (f) {
         while (fgets(line, sizeof line, f)) {
             char copy[LINE_SIZE];
@@ -96,14 +86,13 @@ int GetPrivateProfileString(const char *app, const char *key, const char *def,
 
 int WritePrivateProfileString(const char *app, const char *key, const char *value, const char *file)
 {
-    char path[LINE_SIZE], line[LINE_SIZE], *name, *ignored;
+    char line[LINE_SIZE], *name, *ignored;
     char *text = NULL;
     size_t text_len = 0;
     int in_section = 0, section_found = 0, written = 0;
     FILE *f, *mem = open_memstream(&text, &text_len);
 
-    unix_path(file, path, sizeof path);
-    f = fopen(path, "r");
+    f = fopen(file, "r");
     while (f && fgets(line, sizeof line, f)) {
         char copy[LINE_SIZE];
         strcpy(copy, line);
@@ -136,7 +125,7 @@ int WritePrivateProfileString(const char *app, const char *key, const char *valu
     }
     fclose(mem);
 
-    f = fopen(path, "w");
+    f = fopen(file, "w");
     if (f) {
         fwrite(text, 1, text_len, f);
         fclose(f);
