@@ -23,16 +23,25 @@ namespace WedgeShots
             return connection;
         }
 
+        /// <summary>
+        /// The values are bound in order as @p0, @p1, ...
+        /// </summary>
+        private static SqliteCommand Command(SqliteConnection connection, string sql, object[] values)
+        {
+            SqliteCommand command = connection.CreateCommand();
+            command.CommandText = sql;
+            for (int i = 0; i < values.Length; i++)
+            {
+                command.Parameters.AddWithValue("@p" + i, values[i]);
+            }
+            return command;
+        }
+
         private static int Execute(string sql, params object[] values)
         {
             using (SqliteConnection connection = Open())
-            using (SqliteCommand command = connection.CreateCommand())
+            using (SqliteCommand command = Command(connection, sql, values))
             {
-                command.CommandText = sql;
-                for (int i = 0; i < values.Length; i++)
-                {
-                    command.Parameters.AddWithValue("@p" + i, values[i]);
-                }
                 return command.ExecuteNonQuery();
             }
         }
@@ -41,13 +50,8 @@ namespace WedgeShots
         {
             List<string[]> rows = new List<string[]>();
             using (SqliteConnection connection = Open())
-            using (SqliteCommand command = connection.CreateCommand())
+            using (SqliteCommand command = Command(connection, sql, values))
             {
-                command.CommandText = sql;
-                for (int i = 0; i < values.Length; i++)
-                {
-                    command.Parameters.AddWithValue("@p" + i, values[i]);
-                }
                 using (SqliteDataReader reader = command.ExecuteReader())
                 {
                     while (reader.Read())
