@@ -34,7 +34,7 @@ namespace WedgeShots.Tests
             {
                 if (Directory.Exists(entry)) Directory.Delete(entry, true); else File.Delete(entry);
             }
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "wedge_shots.db"), Path.Combine(SettingPath, "wedge_shots.db"));
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "wedge_shots.db"), Path.Combine(SettingPath, "wedge_shots.db"), true);
         }
     }
 }
