@@ -83,18 +83,19 @@ namespace WedgeShots
 
             // Old records are purged on a background task at startup, before reading begins.
             AfterAnotherFormClose();
-
-            //自動で読み取り開始
-            if (IniFile.Instance.iniRead("SCANNER_CONFIG", "autoScan", "false") == "true")
-            {
-                // Automatic start reuses the button handler with null sender and arguments.
-                StartButton_Click(null, null);
-            }
         }
 
         private void MainManu_Shown(object sender, EventArgs e)
         {
             this.ActiveControl = null;
+
+            //自動で読み取り開始
+            if (IniFile.Instance.iniRead("SCANNER_CONFIG", "autoScan", "false") == "true")
+            {
+                // Automatic start reuses the button handler with null sender and arguments;
+                // the window, shown only after Load, can be hidden from here.
+                StartButton_Click(null, null);
+            }
         }
 
         //読み取り開始
