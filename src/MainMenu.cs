@@ -81,7 +81,8 @@ namespace WedgeShots
             detailLabel.Text = "";
             LoginCheck();
 
-            // Old records are purged on a background task at startup, before reading begins.
+            // The saved period is read and old records are purged on a background task at
+            // startup, before reading begins.
             AfterAnotherFormClose();
         }
 
