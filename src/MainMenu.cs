@@ -60,7 +60,7 @@ namespace WedgeShots
         //画像回転用
         private RotateFlipType pictureRotation = RotateFlipType.RotateNoneFlipNone;
 
-        //フォームアクセス制御用
+        //読み取りと指定時刻撮影の排他制御用（同じポートでコマンドと応答が混ざらないように）
         private Object lockObject = new Object();
         public string loginMode = "FIRST"; // FIRST：初回ログインチェック、OWNER：オーナーログイン、SUB：サブユーザログイン
 
@@ -476,9 +476,10 @@ namespace WedgeShots
         private void receiveTimer_Tick(object sender, EventArgs e)
         {
             // The timer is disabled before the read task starts and only re-enabled when that task
-            // finishes, so two reads never overlap on the port.
+            // finishes, so two reads never overlap on the port; the lock keeps a set-time capture
+            // out while a read runs, and the read out while a capture runs.
             receiveTimer.Enabled = false;
-            Task.Run(() => { ReadTask(); });
+            Task.Run(() => { lock (lockObject) { ReadTask(); } });
         }
 
         //読み取りタイマーのイベントから呼び出される
@@ -562,10 +563,6 @@ namespace WedgeShots
 
                     //画像取得と保存
                     SaveImage(logData);
-
-                    //読み取り開始処理
-                    ScanUtil.ReadOn(serialPort, readAimingCommand, readLedCommand, pictureLedCommand, isAfterScanTakePicture);
-                    this.Invoke(new MethodInvoker(delegate () { receiveTimer.Enabled = true; }));
                 }
                 catch (ArgumentException err)
                 {
@@ -577,10 +574,15 @@ namespace WedgeShots
                     //入力中にウィンドウが閉じたとき
                     Console.WriteLine("ReadTask:" + err.ToString());
                 }
+
+                //読み取り開始処理（入力や保存に失敗しても読み取りを続ける）
+                ScanUtil.ReadOn(serialPort, readAimingCommand, readLedCommand, pictureLedCommand, isAfterScanTakePicture);
+                // The timer stays off when reading was stopped (port closed) meanwhile.
+                this.Invoke(new MethodInvoker(delegate () { receiveTimer.Enabled = serialPort.IsOpen; }));
             }
             else
             {
-                this.Invoke(new MethodInvoker(delegate () { receiveTimer.Enabled = true; }));
+                this.Invoke(new MethodInvoker(delegate () { receiveTimer.Enabled = serialPort.IsOpen; }));
             }
         }
 
@@ -602,7 +604,7 @@ namespace WedgeShots
                     // re-enabled here; the caller then repeats both because it does not know this
                     // path returned early.
                     ScanUtil.ReadOn(serialPort, readAimingCommand, readLedCommand, pictureLedCommand, isAfterScanTakePicture);
-                    this.Invoke(new MethodInvoker(delegate () { receiveTimer.Enabled = true; }));
+                    this.Invoke(new MethodInvoker(delegate () { receiveTimer.Enabled = serialPort.IsOpen; }));
                     return;
                 }
                 //日付でフォルダ作成
@@ -776,23 +778,23 @@ namespace WedgeShots
 
             if (specifiedTime1 != DateTime.MinValue && nowHour == specifiedTime1.Hour && nowMin == specifiedTime1.Minute)
             {
-                Task.Run(() => { SpecifiedSaveImageTask(); });
+                Task.Run(() => { lock (lockObject) { SpecifiedSaveImageTask(); } });
             }
             if (specifiedTime2 != DateTime.MinValue && nowHour == specifiedTime2.Hour && nowMin == specifiedTime2.Minute)
             {
-                Task.Run(() => { SpecifiedSaveImageTask(); });
+                Task.Run(() => { lock (lockObject) { SpecifiedSaveImageTask(); } });
             }
             if (specifiedTime3 != DateTime.MinValue && nowHour == specifiedTime3.Hour && nowMin == specifiedTime3.Minute)
             {
-                Task.Run(() => { SpecifiedSaveImageTask(); });
+                Task.Run(() => { lock (lockObject) { SpecifiedSaveImageTask(); } });
             }
             if (specifiedTime4 != DateTime.MinValue && nowHour == specifiedTime4.Hour && nowMin == specifiedTime4.Minute)
             {
-                Task.Run(() => { SpecifiedSaveImageTask(); });
+                Task.Run(() => { lock (lockObject) { SpecifiedSaveImageTask(); } });
             }
             if (specifiedTime5 != DateTime.MinValue && nowHour == specifiedTime5.Hour && nowMin == specifiedTime5.Minute)
             {
-                Task.Run(() => { SpecifiedSaveImageTask(); });
+                Task.Run(() => { lock (lockObject) { SpecifiedSaveImageTask(); } });
             }
         }
 

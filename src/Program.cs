@@ -42,11 +42,11 @@ namespace WedgeShots
                             Directory.CreateDirectory(MyAppSettings.GetSettingPath());
                         }
 
-                        // First run only: the template database is copied from the current
-                        // directory, which must contain it or File.Copy throws.
+                        // First run only: the template database is copied from the program's
+                        // folder, whatever the working directory.
                         if(!File.Exists(MyAppSettings.GetSettingPath() + "/wedge_shots.db"))
                         {
-                            File.Copy("./wedge_shots.db", MyAppSettings.GetSettingPath() + "/wedge_shots.db");
+                            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "wedge_shots.db"), MyAppSettings.GetSettingPath() + "/wedge_shots.db");
                         }
 
                         Application.EnableVisualStyles();

@@ -150,9 +150,9 @@ namespace WedgeShots
 
                     serialPort.Read(received, 0, received.GetLength(0));
 
-                    // A chunk whose first byte is 0 counts as silence: it is dropped and does not
-                    // reset the idle count.
-                    if (received.GetLength(0) > 0 && received[0] != 0)
+                    // Before the header, a chunk whose first byte is 0 counts as silence: it is
+                    // dropped and does not reset the idle count. After it, every chunk is image data.
+                    if (received.GetLength(0) > 0 && (isFirst || received[0] != 0))
                     {
                         // Only a chunk of exactly these five bytes ends the wait as accepted or
                         // refused.

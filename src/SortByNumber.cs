@@ -21,8 +21,11 @@ namespace WedgeShots
             }
             catch
             {
-                // Entries with no digits, or with too many digits for an int, count as equal.
-                return 0;
+                // No digits counts as 0, and more digits than fit an int are compared by length,
+                // then digit by digit, so the order stays that of the numbers.
+                a = a.TrimStart('0');
+                b = b.TrimStart('0');
+                return a.Length != b.Length ? a.Length - b.Length : string.CompareOrdinal(a, b);
             }
         }
     }

@@ -4,7 +4,8 @@ Stand-in for the 2D code reader, for running the program without one. It offers 
 (a pseudo-terminal, linked as LINK, default /dev/ttyACM9) and prints the name to set as portName.
 It answers every 7-byte command (05 18 op-id op-code data, check code high byte first) with ACK,
 or NAK for a bad check code; picture commands (0A 05 0C / 0A 05 0D) get a 12-byte header with the
-length in bytes 8..11 (little-endian) and a JPEG made by ImageMagick's convert, in one write.
+length in bytes 8..11 (little-endian) and a JPEG made by ImageMagick's convert, sent in 16-byte
+pieces 2 ms apart, as a serial line delivers them.
 Each line on standard input is a code: it is sent as one scan, in Shift_JIS, once reading is on
 (after C0 10 03; C0 10 00 and C0 02 01 turn it off) and the reader has been idle for a moment.
 The end of standard input ends the stand-in and removes LINK.
@@ -71,7 +72,10 @@ try:
                 os.write(master, NAK)
             elif command[2:4] == b"\x0a\x05" and command[4] in (0x0c, 0x0d):
                 log("reader: picture " + command.hex(" "))
-                os.write(master, b"\x01" + bytes(7) + len(picture).to_bytes(4, "little") + picture)
+                message = b"\x01" + bytes(7) + len(picture).to_bytes(4, "little") + picture
+                for start in range(0, len(message), 16):
+                    os.write(master, message[start:start + 16])
+                    time.sleep(0.002)
             else:
                 log("reader: command " + command.hex(" "))
                 if command[2:5] == b"\xc0\x10\x03":

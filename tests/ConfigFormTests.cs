@@ -47,5 +47,14 @@ namespace WedgeShots.Tests
                 }
             }
         }
+
+        [Fact]
+        public void PortsAreListedInTheOrderOfTheirNumbers()
+        {
+            // As the settings screen sorts them: no digits counts as 0, too many for an int is the largest.
+            string[] ports = { "/dev/ttyUSB3", "/dev/ttyACM1", "/dev/ttyACMreader", "/dev/ttyUSB12345678901", "/dev/ttyACM2", "/dev/ttyACM10" };
+            Array.Sort(ports, new SortByNumber());
+            Assert.Equal(new[] { "/dev/ttyACMreader", "/dev/ttyACM1", "/dev/ttyACM2", "/dev/ttyUSB3", "/dev/ttyACM10", "/dev/ttyUSB12345678901" }, ports);
+        }
     }
 }

@@ -66,7 +66,7 @@ namespace WedgeShots.Tests
                     Assert.False(menu.Visible);
                     Assert.True(StartTests.Control<SerialPort>(menu, "serialPort").IsOpen);
                     Scan("日本+語-ABCD");
-                    row = WaitForRow("READ_DATA_TABLE");
+                    row = Assert.Single(WaitForRows("READ_DATA_TABLE", 1));
                 }
             }
             finally
@@ -103,7 +103,7 @@ namespace WedgeShots.Tests
                 menu.Show();
                 Click(menu, "StartButton_Click");
                 Click(menu, "specifiedTimer_Tick");
-                string[] row = WaitForRow("SPECIFIED_DATA_TABLE");
+                string[] row = Assert.Single(WaitForRows("SPECIFIED_DATA_TABLE", 1));
                 Thread.Sleep(1500);
 
                 Assert.Single(DBUtil.SelectDataArray("SPECIFIED_DATA_TABLE"));
@@ -111,6 +111,64 @@ namespace WedgeShots.Tests
                 string folder = Path.Combine(TestSettings.SettingPath, "Images", DateTime.Now.ToString("yyMMdd"));
                 Assert.StartsWith(folder, row[3].Replace('\\', '/'));
                 Assert.Equal(2, Directory.GetFiles(folder).Length);
+            }
+        }
+
+        [Fact]
+        public void ReadingGoesOnAfterAScanFailsToType()
+        {
+            // "{ent" is not a key code SendKeys knows, so typing the first scan throws.
+            Set(IniFile.SCANNER_CONFIG, "suffix", "{ent");
+            TextWriter console = Console.Out;
+            StringWriter typed = new StringWriter();
+            Console.SetOut(typed);
+            try
+            {
+                using (MainMenu menu = new MainMenu())
+                {
+                    menu.Show();
+                    Click(menu, "StartButton_Click");
+                    Scan("A1");
+                    Scan("B2");
+                    for (int i = 0; i < 300 && !typed.ToString().Contains("B2{ent"); i++)
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(50);
+                    }
+                }
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            Assert.Contains("A1{ent", typed.ToString());
+            Assert.Contains("B2{ent", typed.ToString());
+        }
+
+        [Fact]
+        public void SetTimeCaptureWaitsForTheScanCaptureAndLosesNoScan()
+        {
+            Directory.CreateDirectory(Path.Combine(TestSettings.SettingPath, "pictures"));
+            Set(IniFile.DATA_CONFIG, "afterScanTakePicture", "true", "afterScanNumber", "2回", "afterScanInterval", "2秒",
+                "afterScanSaveFolder", Path.Combine(TestSettings.SettingPath, "pictures"),
+                "specifiedTimeEnable1", "true", "specifiedTime1", DateTime.Now.ToString(" HH:mm"),
+                "specifiedTimeEnable2", "true", "specifiedTime2", DateTime.Now.AddMinutes(1).ToString(" HH:mm"));
+            using (MainMenu menu = new MainMenu())
+            {
+                menu.Show();
+                Click(menu, "StartButton_Click");
+                Scan("A1");
+                Scan("B2");
+                // The set time comes while the first scan's capture waits between its pictures.
+                for (int i = 0; i < 200 && !LastReaderLine().StartsWith("reader: picture"); i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(50);
+                }
+                Click(menu, "specifiedTimer_Tick");
+
+                Assert.Equal(2, WaitForRows("READ_DATA_TABLE", 2).Length);
+                Assert.Single(WaitForRows("SPECIFIED_DATA_TABLE", 1));
             }
         }
 
@@ -169,15 +227,15 @@ namespace WedgeShots.Tests
             }
         }
 
-        /// <summary>Runs the message loop (reading hands back to it) until the table has a row.</summary>
-        private static string[] WaitForRow(string table)
+        /// <summary>Runs the message loop (reading hands back to it) until the table has that many rows.</summary>
+        private static string[][] WaitForRows(string table, int count)
         {
-            for (int i = 0; i < 400 && DBUtil.SelectDataArray(table).Length == 0; i++)
+            for (int i = 0; i < 400 && DBUtil.SelectDataArray(table).Length < count; i++)
             {
                 Application.DoEvents();
                 Thread.Sleep(50);
             }
-            return Assert.Single(DBUtil.SelectDataArray(table));
+            return DBUtil.SelectDataArray(table);
         }
     }
 }

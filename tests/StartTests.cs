@@ -20,7 +20,8 @@ namespace WedgeShots.Tests
         public void FirstStartCopiesTemplateAndOpensUnlockedMenu()
         {
             File.Delete(Path.Combine(TestSettings.SettingPath, "wedge_shots.db"));
-            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            // Started from another folder, as from a shortcut: the template is found beside the program.
+            Environment.CurrentDirectory = Path.GetTempPath();
             MainMenu shown = null;
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 500 };
             timer.Tick += (sender, e) =>
