@@ -130,11 +130,7 @@ namespace WedgeShots.Tests
                     Click(menu, "StartButton_Click");
                     Scan("A1");
                     Scan("B2");
-                    for (int i = 0; i < 300 && !typed.ToString().Contains("B2{ent"); i++)
-                    {
-                        Application.DoEvents();
-                        Thread.Sleep(50);
-                    }
+                    PumpUntil(() => typed.ToString().Contains("B2{ent"), 300);
                 }
             }
             finally
@@ -160,11 +156,7 @@ namespace WedgeShots.Tests
                 Scan("A1");
                 Scan("B2");
                 // The set time comes while the first scan's capture waits between its pictures.
-                for (int i = 0; i < 200 && !LastReaderLine().StartsWith("reader: picture"); i++)
-                {
-                    Application.DoEvents();
-                    Thread.Sleep(50);
-                }
+                PumpUntil(() => LastReaderLine().StartsWith("reader: picture"), 200);
                 Click(menu, "specifiedTimer_Tick");
 
                 Assert.Equal(2, WaitForRows("READ_DATA_TABLE", 2).Length);
@@ -227,14 +219,20 @@ namespace WedgeShots.Tests
             }
         }
 
-        /// <summary>Runs the message loop (reading hands back to it) until the table has that many rows.</summary>
-        private static string[][] WaitForRows(string table, int count)
+        /// <summary>Runs the message loop (reading hands back to it) until done, at most polls times 50 ms.</summary>
+        private static void PumpUntil(Func<bool> done, int polls)
         {
-            for (int i = 0; i < 400 && DBUtil.SelectDataArray(table).Length < count; i++)
+            for (int i = 0; i < polls && !done(); i++)
             {
                 Application.DoEvents();
                 Thread.Sleep(50);
             }
+        }
+
+        /// <summary>Waits, as PumpUntil, until the table has that many rows.</summary>
+        private static string[][] WaitForRows(string table, int count)
+        {
+            PumpUntil(() => DBUtil.SelectDataArray(table).Length >= count, 400);
             return DBUtil.SelectDataArray(table);
         }
     }
