@@ -54,7 +54,7 @@ namespace WedgeShots
                         return new byte[] { };
                     }
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     return new byte[] { };
                 }
@@ -74,7 +74,7 @@ namespace WedgeShots
                 // Frame: size 0x05, system id 0x18, op id, op code, data, then a two-byte check
                 // code, high byte first.
                 byte dwCommandSize = 0x05;
-                byte dwSysId = (byte)0x18;
+                byte dwSysId = 0x18;
 
                 int command_size = 1;             // 1バイト固定
                 int sys_id_size = 1;              // sys_IDは、1バイト
@@ -176,7 +176,7 @@ namespace WedgeShots
                                 if (received.GetLength(0) >= 12)
                                 {
                                     isFirst = true;
-                                    maxLength = BitConverter.ToInt32(new byte[] { received[8], received[9], received[10], received[11] }, 0);
+                                    maxLength = BitConverter.ToInt32(received, 8);
                                     Console.WriteLine("maxLength:" + maxLength);
                                     if(received.Length >= 13) {
                                         byte[] data = new byte[received.GetLength(0) - 12];
@@ -252,7 +252,7 @@ namespace WedgeShots
             {
                 try{
                     byte dwCommandSize = 0x05;
-                    byte dwSysId = (byte)0x18;
+                    byte dwSysId = 0x18;
 
                     int command_size = 1;             // 1バイト固定
                     int sys_id_size = 1;              // sys_IDは、1バイト
