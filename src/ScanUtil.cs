@@ -126,7 +126,7 @@ namespace WedgeShots
                 int maxLength = 0;
                 int totalLength = 0;
 
-                bool isFirst = false;
+                bool isHeaderReceived = false;
                 byte[] totalData = { };
 
                 var count = 0;
@@ -152,7 +152,7 @@ namespace WedgeShots
 
                     // Before the header, a chunk whose first byte is 0 counts as silence: it is
                     // dropped and does not reset the idle count. After it, every chunk is image data.
-                    if (received.GetLength(0) > 0 && (isFirst || received[0] != 0))
+                    if (received.GetLength(0) > 0 && (isHeaderReceived || received[0] != 0))
                     {
                         // Only a chunk of exactly these five bytes ends the wait as accepted or
                         // refused.
@@ -168,14 +168,14 @@ namespace WedgeShots
                         }
                         else
                         {
-                            if (!isFirst)
+                            if (!isHeaderReceived)
                             {
                                 // The first data chunk must hold the 12-byte header; bytes 8 to 11
                                 // give the payload length little-endian, e.g. 00 10 00 00 is 4096.
                                 // A shorter first chunk ends the wait.
                                 if (received.GetLength(0) >= 12)
                                 {
-                                    isFirst = true;
+                                    isHeaderReceived = true;
                                     maxLength = BitConverter.ToInt32(received, 8);
                                     Console.WriteLine("maxLength:" + maxLength);
                                     if(received.Length >= 13) {
