@@ -55,7 +55,7 @@ namespace WedgeShots
 
             // The 255-character buffer includes the terminator, so longer values come back cut; a
             // missing key or file yields defaultStr.
-            int len = GetPrivateProfileString(application, key, defaultStr, retVal, 255, filePath);
+            GetPrivateProfileString(application, key, defaultStr, retVal, 255, filePath);
 
             return retVal.ToString();
         }

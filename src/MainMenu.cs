@@ -315,7 +315,7 @@ namespace WedgeShots
             for (int i = 0; i < 128; i++)
             {
                 string hex = "<" + i.ToString("X2") + ">";
-                data = data.Replace(hex, Convert.ToChar(Convert.ToInt32(i.ToString("X2"), 16)).ToString());
+                data = data.Replace(hex, Convert.ToChar(i).ToString());
             }
 
 
