@@ -97,9 +97,9 @@ namespace WedgeShots
         {
             InitializeComponent();
             // 1レコードに保存できる画像は20枚まで
-            AddNumbers(scanNumberComboBox, 20, "回");
+            AddNumbers(scanNumberComboBox, DBUtil.IMAGE_COUNT, "回");
             AddNumbers(scanIntervalComboBox, 60, "秒");
-            AddNumbers(specifiedNumberComboBox, 20, "回");
+            AddNumbers(specifiedNumberComboBox, DBUtil.IMAGE_COUNT, "回");
             AddNumbers(specifiedIntervalComboBox, 60, "秒");
             AddNumbers(savePeriodComboBox, 365, "日");
             string[] ports = SerialPort.GetPortNames();

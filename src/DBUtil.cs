@@ -12,7 +12,7 @@ namespace WedgeShots
     class DBUtil
     {
         public const string DATE_TIME_FORMAT = "yyyy/MM/dd HH:mm:ss";
-        const int IMAGE_COUNT = 20;
+        public const int IMAGE_COUNT = 20;
 
         private static SqliteConnection Open()
         {

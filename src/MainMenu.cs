@@ -488,9 +488,9 @@ namespace WedgeShots
             //シリアル通信データ受信
             byte[] bytes = ScanUtil.Serialread(serialPort);
             
-            // A read that is empty or starts with 0x00 or 0x10 is not treated as a scan; the timer
-            // is simply re-armed to poll again.
-            if(bytes.Length != 0 && bytes[0] != 0x00 && bytes[0] != 0x10)
+            // A read that is empty or starts with 0x00 or HOST_ACK (a reader reply) is not treated
+            // as a scan; the timer is simply re-armed to poll again.
+            if(bytes.Length != 0 && bytes[0] != 0x00 && bytes[0] != ScanUtil.HOST_ACK)
             {
                 //受信データの文字列への変換
                 string rawData = CharactorCodeUtil.ByteToString(bytes);
@@ -890,7 +890,7 @@ namespace WedgeShots
             {
                 List<string> fileList = new List<string>();
 
-                for (int j = 0; j < 20; j++)
+                for (int j = 0; j < DBUtil.IMAGE_COUNT; j++)
                 {
                     if (deleteFileArray[i][j + 3] == "")
                     {

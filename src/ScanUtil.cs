@@ -29,7 +29,7 @@ namespace WedgeShots
         /// <summary>
         /// First byte of the reader's 5-byte success and failure replies.
         /// </summary>
-        private const byte HOST_ACK = 0x10;
+        public const byte HOST_ACK = 0x10;
 
         /// <summary>
         /// Non-blocking: returns what is buffered now, or an empty array when nothing is waiting or
