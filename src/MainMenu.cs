@@ -577,13 +577,9 @@ namespace WedgeShots
 
                 //読み取り開始処理（入力や保存に失敗しても読み取りを続ける）
                 ScanUtil.ReadOn(serialPort, readAimingCommand, readLedCommand, pictureLedCommand, isAfterScanTakePicture);
-                // The timer stays off when reading was stopped (port closed) meanwhile.
-                this.Invoke(new MethodInvoker(delegate () { receiveTimer.Enabled = serialPort.IsOpen; }));
             }
-            else
-            {
-                this.Invoke(new MethodInvoker(delegate () { receiveTimer.Enabled = serialPort.IsOpen; }));
-            }
+            // The timer stays off when reading was stopped (port closed) meanwhile.
+            this.Invoke(new MethodInvoker(delegate () { receiveTimer.Enabled = serialPort.IsOpen; }));
         }
 
         private static string EscapeSendKeys(string text)
